@@ -47,6 +47,7 @@ public class pubvar {
 	public static int mywin = -1;	//lookup of myoptions[mywin], -1 closed
 	public static myDic mydic = new myDic();
 	public static myPick mypick = new myPick();
+	GUIStyle myStyle = new GUIStyle();	//for myDrawYNWin
 
 	static pubvar(){
 		StrTable[0] = "Back";
@@ -138,7 +139,6 @@ public class pubvar {
 			Application.LoadLevel("selecttestScene");
 	}
 
-	GUIStyle myStyle = new GUIStyle();
 	public void myDrawYNWin(){	//myMsg with Yes / No
 		MyMsgBox = false;
 		GUI.Label(new Rect(deltaW + 262, 250, 500, 60), myMsg, myStyle);

@@ -14,6 +14,11 @@ public abstract class Play
 	protected string screen;
 	protected StringWriter log = new StringWriter();   // all the player printed: screens, addresses opened, clips played
 
+	protected Play()
+	{
+		pubvar.LoginSuccessFlag = 0;
+	}
+
 	protected void Start(string scene)
 	{
 		pubvar.MyYNdiag = pubvar.MyYesBtn = false;

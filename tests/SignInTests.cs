@@ -69,7 +69,6 @@ public class SignInTests : Play
 		Assert.Equal(email, PlayerPrefs.GetString("PlayerEmail"));
 		Assert.Equal(password, PlayerPrefs.GetString("stringOfPwd"));
 		Assert.Equal(2, server.OnLine[email]);
-		pubvar.LoginSuccessFlag = 0;
 	}
 
 	[Fact]
@@ -90,7 +89,6 @@ public class SignInTests : Play
 	[Fact]
 	public void Copyright_BackAndQuitWhenSignedOut_SignsOutWhenSignedIn()
 	{
-		pubvar.LoginSuccessFlag = 0;
 		Start("CopyrightScene");
 		Click(pubvar.StrTable[0]);
 		Assert.Equal("MainScene", Player.scene);

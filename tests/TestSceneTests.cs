@@ -35,7 +35,6 @@ public class TestSceneTests : Play
 		Assert.Equal("CopyrightScene", Player.scene);
 		Click(pubvar.StrTable[0]);
 		Assert.Equal("selecttestScene", Player.scene);
-		pubvar.LoginSuccessFlag = 0;
 	}
 
 	[Theory]
