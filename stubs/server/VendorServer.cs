@@ -33,13 +33,16 @@ public class VendorServer : IDisposable
 	{
 		while (http.IsListening)
 		{
-			HttpListenerContext c;
-			try { c = http.GetContext(); }
+			try
+			{
+				HttpListenerContext c = http.GetContext();
+				var form = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
+				byte[] answer = Encoding.UTF8.GetBytes(Answer(c.Request.Url.AbsolutePath, form["email"] ?? "", form["password"], form["online"]));
+				c.Response.OutputStream.Write(answer);
+				c.Response.Close();
+			}
 			catch (HttpListenerException) { return; }
-			var form = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
-			byte[] answer = Encoding.UTF8.GetBytes(Answer(c.Request.Url.AbsolutePath, form["email"] ?? "", form["password"], form["online"]));
-			c.Response.OutputStream.Write(answer);
-			c.Response.Close();
+			catch (ObjectDisposedException) { return; }
 		}
 	}
 
