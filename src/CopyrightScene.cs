@@ -89,15 +89,7 @@ public class CopyrightScene : MonoBehaviour {
 				if(pubvar.numOnLine>0){
 					pubvar.numOnLine--;
 				}
-				StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
-				StartCoroutine(myWait());
-				if(!pubvar.WantToLogut){
-					pubvar.myMsg = pubvar.StrTable[138];
-				}else{
-					pubvar.LoginSuccessFlag = 0;
-					pubvar.myMsg = pubvar.StrTable[17];
-				}
-				
+				StartCoroutine(myWait(xxx.LoginOnline(pubvar.numOnLine.ToString())));
 			}else{
 				Application.Quit();	//退出系統					
 			}
@@ -105,7 +97,15 @@ public class CopyrightScene : MonoBehaviour {
 		
 		pubvar.LowTitle2(guiStyle);
 	}
-	IEnumerator myWait(){
+	IEnumerator myWait(IEnumerator online){
+		while(online.MoveNext())	//等登出的回應
+			yield return online.Current;
+		if(!pubvar.WantToLogut){
+			pubvar.myMsg = pubvar.StrTable[138];
+		}else{
+			pubvar.LoginSuccessFlag = 0;
+			pubvar.myMsg = pubvar.StrTable[17];
+		}
 		yield return new WaitForSeconds(5);
 		ttflag = 1;
 	}

@@ -19,8 +19,7 @@ public class myLogin {
 		}else{
 			pubvar.LoginSuccessFlag = 1;
 			pubvar.stringOfEmail = email;
-			PlayerPrefs.SetString("PlayerEmail", email);
-			PlayerPrefs.SetString("stringOfPwd", pubvar.stringOfPwd);
+			PlayerPrefs.SetString("PlayerEmail", email);	//the password is not kept on the device
 			pubvar.numOnLine = int.Parse(www.text) + 1;	//the answer: devices of this account online
 			IEnumerator online = xxx.LoginOnline(pubvar.numOnLine.ToString());
 			while(online.MoveNext())

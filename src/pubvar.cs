@@ -32,8 +32,8 @@ public class pubvar {
 	public static string serverBaseAddr = "http://www.northwind-edu.example/";
 	public static string HelpBaseAddr = serverBaseAddr + "help/";
 	public static string SetAutoAuthURL = serverBaseAddr + "SetAutoAuth.php";
-	public static string LoginURL = serverBaseAddr + "Login.php";
-	public static string OnLineURL = serverBaseAddr + "LoginOnline.php";
+	public static string LoginURL = "https://www.northwind-edu.example/Login.php";	//posts email + password: https
+	public static string OnLineURL = "https://www.northwind-edu.example/LoginOnline.php";
 
 	/******** 測驗 ********/
 	public const int mypicknum = 11;	//items 1..mypicknum-1 in each test
@@ -194,6 +194,9 @@ public class pubvar {
 
 		if(!string.IsNullOrEmpty(www.error)){
 			myMsg = StrTable[71];	//通訊錯誤，請確定網路通暢
+			WantToLogut = false;
+		}else if(www.text.Length == 0 || www.text[0] == '-'){
+			WantToLogut = false;	//refused
 		}
 	}
 }

@@ -178,6 +178,7 @@ public class t1SceneCode : MonoBehaviour {
 	void modifyoxs(int tt, int x1,string y1)
 	{		
 		StopAllCoroutines();
+		foreach(AudioSource a in GetComponents<AudioSource>()) Destroy(a);	// 停掉未播完的聲音
 		if(pubvar.mydic.engword[pubvar.myoptions[0]] == y1)
 		{	pubvar.oxs[0,tt]++; 	pubvar.mypick.rightwrong[pubvar.xitem] = true;	}
 		else 

@@ -180,6 +180,7 @@ public class t2SceneCode : MonoBehaviour {
 	{	
 		int fdx = pubvar.xitem + xitembase;
 		StopAllCoroutines();
+		foreach(AudioSource a in GetComponents<AudioSource>()) Destroy(a);	// 停掉未播完的聲音
 		if(pubvar.myoptions[0]== pubvar.myoptions[x1])
 		{	pubvar.oxs[0,tt]++; 	pubvar.mypick.rightwrong[fdx] = true;		}
 		else {	pubvar.oxs[1,tt]++;	pubvar.mypick.rightwrong[fdx] = false;		}

@@ -211,6 +211,7 @@ public class t3SceneCode : MonoBehaviour
 	{
 		int xi = pubvar.xitem + xitembase;
 		StopAllCoroutines ();//stop previous proc
+		foreach (AudioSource a in GetComponents<AudioSource> ()) Destroy (a);	// 停掉未播完的聲音
 		
 		if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
 			pubvar.oxs [0, tt]++;

@@ -168,6 +168,7 @@ public class t6SceneCode : MonoBehaviour {
   void modifyoxs(int tt, int x1, string y1) {
     int myitem= pubvar.xitem+xitembase;
     StopAllCoroutines();
+    foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);  // 停掉未播完的聲音
     rePaintBtn();
     if (pubvar.myoptions[0]== pubvar.myoptions[x1]) {
       pubvar.oxs[0, tt]++ ;   // 答題數

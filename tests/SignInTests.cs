@@ -67,7 +67,7 @@ public class SignInTests : Play
 		Until(() => Player.scene == "selecttestScene");
 		Assert.Equal(1, pubvar.LoginSuccessFlag);
 		Assert.Equal(email, PlayerPrefs.GetString("PlayerEmail"));
-		Assert.Equal(password, PlayerPrefs.GetString("stringOfPwd"));
+		Assert.Equal("", PlayerPrefs.GetString("stringOfPwd"));   // the password is not kept
 		Assert.Equal(2, server.OnLine[email]);
 	}
 
@@ -86,8 +86,20 @@ public class SignInTests : Play
 		Assert.Equal(0, pubvar.LoginSuccessFlag);
 	}
 
+	// signed in on two devices, presses Quit on the copyright page
+	void SignOut(string pwd)
+	{
+		pubvar.LoginSuccessFlag = 1;
+		pubvar.numOnLine = 2;
+		pubvar.stringOfEmail = email;
+		pubvar.stringOfPwd = pwd;
+		Start("CopyrightScene");
+		Click(pubvar.StrTable[33]);
+		Assert.False(Player.ended);
+	}
+
 	[Fact]
-	public void Copyright_BackAndQuitWhenSignedOut_SignsOutWhenSignedIn()
+	public void Copyright_BackAndQuitWhenSignedOut_SignsOutWhenSignedIn_StaysSignedInWhenItFails()
 	{
 		Start("CopyrightScene");
 		Click(pubvar.StrTable[0]);
@@ -96,16 +108,19 @@ public class SignInTests : Play
 		Click(pubvar.StrTable[33]);
 		Assert.True(Player.ended);
 
-		using var server = Service();
-		server.OnLine[email] = pubvar.numOnLine = 2;
-		pubvar.LoginSuccessFlag = 1;
-		pubvar.stringOfEmail = email;
-		pubvar.stringOfPwd = password;
-		Start("CopyrightScene");
-		Click(pubvar.StrTable[33]);
-		Assert.False(Player.ended);
-		Assert.Equal(0, pubvar.LoginSuccessFlag);
-		Assert.Contains(pubvar.StrTable[17], screen);
-		Until(() => server.OnLine[email] == 1);
+		using (var server = Service())
+		{
+			server.OnLine[email] = 2;
+			SignOut(password);
+			Until(() => screen.Contains(pubvar.StrTable[17]));
+			Assert.Equal(0, pubvar.LoginSuccessFlag);
+			Assert.Equal(1, server.OnLine[email]);
+			SignOut("wrong");   // the service refuses
+			Until(() => screen.Contains(pubvar.StrTable[138]));
+			Assert.Equal(1, pubvar.LoginSuccessFlag);
+		}
+		SignOut(password);   // the service has stopped
+		Until(() => screen.Contains(pubvar.StrTable[138]));
+		Assert.Equal(1, pubvar.LoginSuccessFlag);
 	}
 }

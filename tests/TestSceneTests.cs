@@ -47,10 +47,13 @@ public class TestSceneTests : Play
 	public void Test_CountsRightAndWrong_EndsAfterTenItems_GoesOn(int test)
 	{
 		Start("t" + test + "Scene");
+		Go("key F10");   // t1-t4 say the word; t5, t6 are saying their options
 		Answer(test, true);
 		Assert.Contains(pubvar.StrTable[3] + "1  " + pubvar.StrTable[4] + "0", screen);
+		Go("key F10");
 		Answer(test, false);
 		Assert.Contains(pubvar.StrTable[3] + "1  " + pubvar.StrTable[4] + "1", screen);
+		Assert.True(Player.Behaviours()[0].GetComponents<AudioSource>().Length <= 1);   // a sound cut short by an answer is gone
 		for (int i = 0; i < 8; i++) Answer(test, true);
 		Assert.True(pubvar.xEnd);
 		Assert.Contains(pubvar.testTitles[test] + "\n" + pubvar.StrTable[3] + "9  " + pubvar.StrTable[4] + "1  " + pubvar.StrTable[5] + "0", screen);

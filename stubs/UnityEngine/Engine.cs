@@ -26,6 +26,8 @@ namespace UnityEngine
 		public GameObject gameObject;
 
 		public T GetComponent<T>() => gameObject.components.OfType<T>().FirstOrDefault();
+
+		public T[] GetComponents<T>() => gameObject.components.OfType<T>().ToArray();
 	}
 
 	public class MonoBehaviour : Component
