@@ -91,22 +91,22 @@ public class t6SceneCode : MonoBehaviour {
     GUI.Label(new Rect(pubvar.deltaW+35, 300, 65,40), "1.", guiStyle);  // 0921將x改35
     if (GUI.Button(new Rect(pubvar.deltaW+80, 300, bufW, 50), btnTexture, testGUIskin.customStyles[2])) 
       StartCoroutine(PlaySingleSound(1));
-    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 300, bufW, 50),   "1", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha1 || (int)e.keyCode== 257))) {	if ( ! pubvar.xEnd)  modifyoxs(testnum,1,pubvar.xoopt1);  } // 0427: 20140428改掉"1" 即利用剛剛宣告的 guiStyle2
+    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 300, bufW, 50),   "1", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha1 || e.keyCode==KeyCode.Keypad1))) {	if ( ! pubvar.xEnd)  modifyoxs(testnum,1,pubvar.xoopt1);  } // 0427: 20140428改掉"1" 即利用剛剛宣告的 guiStyle2
 
     GUI.Label(new Rect(pubvar.deltaW+35, 360, 65,40), "2.", guiStyle);  // 0921將x改35
     if (GUI.Button(new Rect(pubvar.deltaW+80, 360, bufW, 50), btnTexture, testGUIskin.customStyles[3])) 
       StartCoroutine(PlaySingleSound(2));
-    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 360, bufW, 50), "2", guiStyle2) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha2 || (int)e.keyCode== 258))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,2,pubvar.xoopt2);  } // 0427
+    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 360, bufW, 50), "2", guiStyle2) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha2 || e.keyCode==KeyCode.Keypad2))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,2,pubvar.xoopt2);  } // 0427
       
     GUI.Label(new Rect(pubvar.deltaW+35, 420, 65,40), "3.", guiStyle);  // 0921將x改35
     if (GUI.Button(new Rect(pubvar.deltaW+80, 420, bufW, 50), btnTexture, testGUIskin.customStyles[4])) 
       StartCoroutine(PlaySingleSound(3));
-    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 420, bufW, 50), "3", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha3 || (int)e.keyCode== 259))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,3,pubvar.xoopt3);  } // xoopt 由 1,2,3,4存於mydic.fn[]
+    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 420, bufW, 50), "3", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha3 || e.keyCode==KeyCode.Keypad3))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,3,pubvar.xoopt3);  } // xoopt 由 1,2,3,4存於mydic.fn[]
 
     GUI.Label(new Rect(pubvar.deltaW+35, 480, 65,40), "4.", guiStyle);  // 0921將x改35
     if (GUI.Button(new Rect(pubvar.deltaW+80, 480, bufW, 50), btnTexture, testGUIskin.customStyles[5])) 
       StartCoroutine(PlaySingleSound(4));
-    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 480, bufW, 50), "4", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha4 || (int)e.keyCode== 260))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,4,pubvar.xoopt4);  } // 0427
+    if (GUI.Button(new Rect(pubvar.deltaW+85+bufW, 480, bufW, 50), "4", guiStyle2 ) || ((e.type==EventType.keyDown) && (e.keyCode==KeyCode.Alpha4 || e.keyCode==KeyCode.Keypad4))) {  	if ( ! pubvar.xEnd)  modifyoxs(testnum,4,pubvar.xoopt4);  } // 0427
 
     guiStyle.fontSize = 32;
     GUI.Label(new Rect(pubvar.deltaW+730,160, 250, 32), pubvar.StrTable[1]+ myTimer.timeStr(pubvar.timeRemaining), guiStyle);
