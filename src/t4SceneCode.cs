@@ -335,8 +335,7 @@ public class t4SceneCode : MonoBehaviour
 		int mylen = str1.Length;
 		cnt3 = 0;
 		for (int ix = 0; ix < mylen; ix++) {
-			char[] test1 = str1.ToCharArray ();
-			mycol = test1 [ix];
+			mycol = str1 [ix];
 			if (mycol <= 122 && mycol >= 97) {	//lower case
 				fakestr [cnt3++] = str1.Substring (0, ix) + faketable [mycol - 97, 1] 
 						+ str1.Substring (ix + 1, mylen - ix - 1);
